@@ -49,12 +49,20 @@ namespace CustomCursorCleaner
 
             try
             {
-                // DeleteSubKey with false does not throw when the key is absent; the catch covers
+                // DeleteSubKeyTree with false does not throw on an absent key; the catch covers
                 // OpenSubKey returning null and access errors, so the cleanup continues.
-                Registry.CurrentUser.OpenSubKey(@"Software", true).DeleteSubKey("CustomCursor", false);
-                Registry.CurrentUser.OpenSubKey(@"Software\Classes", true).DeleteSubKey("customcur", false);
+                Registry.CurrentUser.OpenSubKey(@"Software", true).DeleteSubKeyTree("CustomCursor", false);
+                Registry.CurrentUser.OpenSubKey(@"Software\Classes", true).DeleteSubKeyTree("customcur", false);
             }
             catch {}
+
+            // Any process still running under that name is ended, so the tool cannot reapply its
+            // settings after this cleanup or hold its folders open while they are deleted.
+            foreach (Process process in Process.GetProcessesByName("CustomCursor"))
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
 
             string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
                    finalDirectory = localAppData + @"\" + "custom-cursor";
@@ -63,11 +71,6 @@ namespace CustomCursorCleaner
             finalDirectory = localAppData + @"\" + "custom-cursor-temp";
             if (Directory.Exists(finalDirectory))
                 RecursiveDelete(new DirectoryInfo(finalDirectory));
-
-            // Any process still running under that name is ended, so the tool cannot reapply its
-            // settings after this cleanup.
-            foreach (Process process in Process.GetProcessesByName("CustomCursor"))
-                process.Kill();
 
             Application.Exit();
         }
