@@ -65,10 +65,10 @@ namespace CustomCursorCleaner
             }
 
             string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                   finalDirectory = localAppData + @"\" + "custom-cursor";
+                   finalDirectory = localAppData + @"\custom-cursor";
             if (Directory.Exists(finalDirectory))
                 RecursiveDelete(new DirectoryInfo(finalDirectory));
-            finalDirectory = localAppData + @"\" + "custom-cursor-temp";
+            finalDirectory = localAppData + @"\custom-cursor-temp";
             if (Directory.Exists(finalDirectory))
                 RecursiveDelete(new DirectoryInfo(finalDirectory));
 
